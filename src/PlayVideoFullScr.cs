@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class PlayVideoFullScr {
+
+	public void PlayVidelFullScrHidden(string movieURL)
+	{
+	
+		Debug.Log ("执行播放了");
+		
+		Handheld.PlayFullScreenMovie (movieURL, Color.black, FullScreenMovieControlMode.Hidden);
+		
+	}
+
+}

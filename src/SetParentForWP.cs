@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SetParentForWP : MonoBehaviour
+{
+	
+
+	void Start () 
+	{
+		gameObject.transform.parent =null;	
+	}
+}
