@@ -1,5 +1,4 @@
 using UnityEngine;
-using Vectrosity;
 
 /// <summary>
 /// Carries an AI car's current pose and waypoint plus its starting pose.

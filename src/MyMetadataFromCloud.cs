@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using Vuforia;
 using LitJson;
-using UnityEngine.UI;
 
 public class MyMetadataFromCloud : MonoBehaviour, ICloudRecoEventHandler
 {
@@ -70,7 +69,7 @@ public class MyMetadataFromCloud : MonoBehaviour, ICloudRecoEventHandler
 			mName = (string)jsonData["name"];
 			
 		
-			if(jsonData.Contains("lockandroidurl"))
+			if(jsonData.ContainsKey("lockandroidurl"))
 			{
 				mLockDownloadURL = (string)jsonData ["lockandroidurl"];
 				mLoadSceneName = (string)jsonData["lockscenename"];
@@ -82,7 +81,7 @@ public class MyMetadataFromCloud : MonoBehaviour, ICloudRecoEventHandler
 				LockBtn.gameObject.SetActive(false);
 			}
 		
-			if(jsonData.Contains("lightmapurlandroid"))
+			if(jsonData.ContainsKey("lightmapurlandroid"))
 			{
 				mLightmapURL = (string)jsonData ["lightmapurlandroid"];
 				DownloadController.IsHaveLightmap=true;
@@ -227,7 +226,7 @@ public class MyMetadataFromCloud : MonoBehaviour, ICloudRecoEventHandler
 					
 					mADURL =(string) jDataFromRequset["adInfo"];
 					
-					if(jDataFromRequset.Contains("id"))
+					if(jDataFromRequset.ContainsKey("id"))
 					{
 						mAdID = (string)jDataFromRequset["id"];
 					}else{

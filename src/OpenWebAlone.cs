@@ -51,10 +51,10 @@ public class OpenWebAlone : MonoBehaviour
 				LoadingAsy.DownLoadURL = AllStateName.DownloadSceneURL[AllStateName.DownloadSceneURL.Count-1];
 				Application.LoadLevel(1);
 			} else {
-				gameObject.GetComponent<BackLevelController> ().BackBtnClick ();
+				gameObject.GetComponent<BackComtroller> ().BackBtn ();
 			}
 		} else {
-			gameObject.GetComponent<BackLevelController> ().BackBtnClick ();
+			gameObject.GetComponent<BackComtroller> ().BackBtn ();
 		}
 		isLeave = true;
 	}

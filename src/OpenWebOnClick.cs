@@ -15,7 +15,7 @@ public class OpenWebOnClick : MonoBehaviour {
 				string ShopResultStr = MyMetadataFromCloud.requestResult;
 				JsonData ShopResultJson = JsonMapper.ToObject(ShopResultStr);
 				
-				if(ShopResultJson.Contains(KeyName))
+				if(ShopResultJson.ContainsKey(KeyName))
 				{
 					string targetURL= (string)ShopResultJson[KeyName];
 					if (!string.IsNullOrEmpty(targetURL))

@@ -50,7 +50,7 @@ public class RayScript : MonoBehaviour {
 					string ShopResultStr = MyMetadataFromCloud.requestResult;
 					JsonData ShopResultJson = JsonMapper.ToObject(ShopResultStr);
 					
-					if(ShopResultJson.Contains(KeyName))
+					if(ShopResultJson.ContainsKey(KeyName))
 					{
 						string targetURL= (string)ShopResultJson[KeyName];
 					if (!string.IsNullOrEmpty(targetURL))

@@ -1,0 +1,7 @@
+public enum BackToEnum
+{
+	Wel,
+	MoYan,
+	DownloadedScene,
+	Outside
+}

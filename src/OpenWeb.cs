@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class OpenWeb {
+
+	public void OpenURL(string url, bool isStraight)
+	{
+		Application.OpenURL(url);
+	}
+}

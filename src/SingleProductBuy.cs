@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SingleProductBuy : MonoBehaviour {
+
+	public string ShareURL;
+	public string BuyURL;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class WelcomeScene : MonoBehaviour {
+
+	public static bool IsNeedEnterTuiJian;
+}
