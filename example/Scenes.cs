@@ -69,6 +69,7 @@ public static class Scenes
 		metadata.LockBtn = lockBtn.GetComponent<UIButton>();
 		metadata.BuyBtn = buyBtn.GetComponent<UIButton>();
 		metadata.VideoObj = Make("VideoObj", typeof(VideoPlaybackBehaviour));
+		metadata.VideoObj.SetActive(false);
 		metadata.VideoIconObj = Make("VideoIcon");
 		metadata.LocErrorUI = Make("LocErrorUI");
 	}
