@@ -77,6 +77,14 @@ public abstract class Host : IDisposable
 
 	protected static void Track (TrackableBehaviour.Status status) => Find<TrackableBehaviour>("CloudRecoTarget").OnTrackerUpdate(status);
 
+	// Picture 1002's shop shows an ad; the model bundle is downloaded and waits for it. No frame time passes meanwhile.
+	protected static void DownloadHeldByTheAd ()
+	{
+		Recognise(Meta("1002", "model", "1"));
+		Track(TrackableBehaviour.Status.TRACKED);
+		RunUntil(() => ADImage.IsAdShowing && DownloadController.bundle != null && DownloadController.bundle.isDone, 0);
+	}
+
 	protected static void Touch (float x, float y, TouchPhase phase)
 	{
 		Input.SetTouches(new Touch { position = new Vector2(x, y), phase = phase });

@@ -51,9 +51,7 @@ public class ScanTests : Host
 	public void ModelWaitsForTheAdToComplete ()
 	{
 		Load(2);
-		Recognise(Meta("1002", "model", "1"));
-		Track(TrackableBehaviour.Status.TRACKED);
-		RunUntil(() => DownloadController.bundle != null && DownloadController.bundle.isDone, 0);
+		DownloadHeldByTheAd();
 		Frames(10, 0.1f);
 		Assert.True(ADImage.IsAdShowing);
 		Assert.Null(Model());
@@ -140,9 +138,7 @@ public class ScanTests : Host
 		ui.EnterShopBtn();
 		Frames(1);
 		Assert.Equal(2, Application.loadedLevel);
-		Recognise(Meta("1002", "model", "1"));
-		Track(TrackableBehaviour.Status.TRACKED);
-		RunUntil(() => ADImage.IsAdShowing && DownloadController.bundle != null && DownloadController.bundle.isDone, 0);
+		DownloadHeldByTheAd();
 		ui.EnterShopBtn();
 		Assert.False(DownloadController.bundle.assetBundle);
 		Assert.False(DownloadController._boIsDownloading);
@@ -189,9 +185,7 @@ public class ScanTests : Host
 	public void EscapeReleasesTheBundleAndBackToMoYanReloadsScan ()
 	{
 		Load(2);
-		Recognise(Meta("1002", "model", "1"));
-		Track(TrackableBehaviour.Status.TRACKED);
-		RunUntil(() => ADImage.IsAdShowing && DownloadController.bundle != null && DownloadController.bundle.isDone, 0);
+		DownloadHeldByTheAd();
 		Input.PressKey(KeyCode.Escape);
 		Frames(1);
 		Assert.False(DownloadController.bundle.assetBundle);

@@ -97,10 +97,11 @@ namespace ShopServer
 		JsonNode Nearest (string picture, string lat, string lng)
 		{
 			double y, x;
-			if (Shops(picture) == null || !double.TryParse(lat, NumberStyles.Float, CultureInfo.InvariantCulture, out y)
+			JsonArray candidates = Shops(picture);
+			if (candidates == null || !double.TryParse(lat, NumberStyles.Float, CultureInfo.InvariantCulture, out y)
 				|| !double.TryParse(lng, NumberStyles.Float, CultureInfo.InvariantCulture, out x))
 				return null;
-			return Shops(picture).OrderBy(s => Math.Pow((double)s["lat"] - y, 2) + Math.Pow((double)s["lng"] - x, 2)).FirstOrDefault();
+			return candidates.OrderBy(s => Math.Pow((double)s["lat"] - y, 2) + Math.Pow((double)s["lng"] - x, 2)).FirstOrDefault();
 		}
 
 		// An ad is known by its shop's "id", else by its picture's id.
