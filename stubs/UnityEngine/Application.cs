@@ -25,7 +25,16 @@ namespace UnityEngine
 
 		public static AsyncOperation LoadLevelAsync (int index) => Player.RequestLoad(index, Player.SceneNames[index]);
 
-		public static AsyncOperation LoadLevelAsync (string levelName) => Player.RequestLoad(Array.IndexOf(Player.SceneNames, levelName), levelName);
+		public static AsyncOperation LoadLevelAsync (string levelName)
+		{
+			int index = Array.IndexOf(Player.SceneNames, levelName);
+			if (index < 0 && !AssetBundle.HasScene(levelName))
+			{
+				Debug.Log("Level '" + levelName + "' is neither a scene of the build nor in a loaded asset bundle");
+				return null;
+			}
+			return Player.RequestLoad(index, levelName);
+		}
 
 		public static void Quit () => Debug.Log("Application.Quit");
 

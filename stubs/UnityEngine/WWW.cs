@@ -74,15 +74,20 @@ namespace UnityEngine
 		}
 	}
 
+	// A scene in a bundle can be loaded by name while the bundle is loaded.
 	public class AssetBundle : Object
 	{
+		internal static readonly List<AssetBundle> loaded = new List<AssetBundle>();
 		readonly string[] names;
 		GameObject main;
 
 		internal AssetBundle (string text)
 		{
 			names = text.Split('\n').Select(line => line.Trim()).Where(line => line.Length > 0).ToArray();
+			loaded.Add(this);
 		}
+
+		internal static bool HasScene (string name) => loaded.Any(b => b.names.Contains(name));
 
 		public Object mainAsset
 		{
@@ -96,6 +101,10 @@ namespace UnityEngine
 
 		public Object[] LoadAll () => names.Select(n => (Object)new Texture2D(0, 0) { name = n }).ToArray();
 
-		public void Unload (bool unloadAllLoadedObjects) => destroyed = true;
+		public void Unload (bool unloadAllLoadedObjects)
+		{
+			destroyed = true;
+			loaded.Remove(this);
+		}
 	}
 }
