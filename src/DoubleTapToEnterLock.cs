@@ -41,6 +41,7 @@ public class DoubleTapToEnterLock : MonoBehaviour {
 				
 				mTouchMoved = false;
 				mTimeElapsed = 0.0f;
+				mTouchedTarget = false;
 				
 				// A hit counts when the collider's object has the same name as this object, so
 				// another object with that name also counts as a target.

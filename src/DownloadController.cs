@@ -122,6 +122,12 @@ public class DownloadController : MonoBehaviour {
 
 		yield return bundle ;
 
+		// A failed download hides the progress UI, so the next match can download again.
+		if(bundle.error != null){
+			_boIsDownloading = false;
+			UIDownloading.SetActive(false);
+			yield break;
+		}
 
 		// Instantiation waits while an ad is showing, checking every 0.2 seconds.
 		while (ADImage.IsAdShowing) {
@@ -157,7 +163,7 @@ public class DownloadController : MonoBehaviour {
 
 		yield return LightmapBundle;
 
-		if(LightmapBundle.isDone){
+		if(LightmapBundle.error == null){
 
 			Object[] lightmapObj = LightmapBundle.assetBundle.LoadAll();
 
@@ -186,6 +192,10 @@ public class DownloadController : MonoBehaviour {
 			isLightmapDone = true;
 			LightmapBundle.assetBundle.Unload(false);
 			lastLigjtmapURL = MyMetadataFromCloud.mLightmapURL;
+		}
+		else{
+			_boIsDownloading = false;
+			UIDownloading.SetActive(false);
 		}
 		
 	}

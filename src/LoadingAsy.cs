@@ -43,7 +43,8 @@ public class LoadingAsy : MonoBehaviour {
 				StartCoroutine( DownLoadScene(DownLoadURL));
 			}
 			else{
-				// A scene name without a URL falls back to scene 0.
+				// A scene name without a URL falls back to scene 0, and the name is cleared.
+				LoadSceneName = null;
 				LevelIndex = 0;
 				StartCoroutine( LoadingSceneAsy());
 			}
@@ -59,7 +60,7 @@ public class LoadingAsy : MonoBehaviour {
 		if(!string.IsNullOrEmpty( LoadSceneName )){
 
 			// This runs while LoadSceneName is set, so bundle must already exist. The name is
-			// cleared only once the scene load begins.
+			// cleared once the scene load begins or the download fails.
 			ProgressBar.value = bundle.progress;
 			MsgLabel.text = "正在下载资源，请稍后...";
 
@@ -76,7 +77,17 @@ public class LoadingAsy : MonoBehaviour {
 		
 		yield return bundle;
 
-		StartCoroutine(LoadingSceneAsy(LoadSceneName));
+		// The scene in the bundle can be loaded once the bundle itself is. A failed download falls
+		// back to scene 0, as a scene name without a URL does.
+		if(bundle.error == null && bundle.assetBundle){
+			StartCoroutine(LoadingSceneAsy(LoadSceneName));
+		}
+		else{
+			LoadSceneName = null;
+			DownLoadURL = null;
+			LevelIndex = 0;
+			StartCoroutine( LoadingSceneAsy());
+		}
 
 	}
 

@@ -66,9 +66,13 @@ public class LoadingHorizontal : MonoBehaviour {
 		
 		yield return Ast;
 
-		// The download must be finished before the named level loads, because the scene comes from
-		// that bundle.
-		if(!string.IsNullOrEmpty(LevelName)){
+		// The download must be finished and the bundle loaded before the named level loads, because
+		// the scene comes from that bundle. A failed download goes to scene 2.
+		if(Ast.error != null){
+			LevelIndex = 2;
+			StartCoroutine( LoadingSceneAsy() );
+		}
+		else if(Ast.assetBundle && !string.IsNullOrEmpty(LevelName)){
 			Application.LoadLevel(LevelName);
 		}
 	}

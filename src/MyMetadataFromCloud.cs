@@ -110,6 +110,7 @@ public class MyMetadataFromCloud : MonoBehaviour, ICloudRecoEventHandler
 				}
 				mylocation.StartLoc ();
 				
+				mylocation.ReceLoc-=ReceiveLoc;
 				mylocation.ReceLoc+=ReceiveLoc;
 			
 			}else{
@@ -131,6 +132,7 @@ public class MyMetadataFromCloud : MonoBehaviour, ICloudRecoEventHandler
 	}
 	public void ReceiveLoc(LMLocation loc,string info)
 	{
+		loc.ReceLoc-=ReceiveLoc;
 		JsonData TLocationData = JsonMapper.ToObject(info);
 		lontitude = (double)TLocationData["longitude"];
 		latitude = (double) TLocationData["latitude"];
@@ -246,7 +248,7 @@ public class MyMetadataFromCloud : MonoBehaviour, ICloudRecoEventHandler
 				{
 
 					myVideoBehaviour.VideoPlayer.Unload();
-					if(!myVideoBehaviour.VideoPlayer.Load(mDownloadURL,VideoPlayerHelper.MediaType.ON_TEXTURE_FULLSCREEN,false,0))
+					if(myVideoBehaviour.VideoPlayer.Load(mDownloadURL,VideoPlayerHelper.MediaType.ON_TEXTURE_FULLSCREEN,false,0))
 					{
 						myVideoBehaviour.VideoPlayer.Play(true,myVideoBehaviour.VideoPlayer.GetCurrentPosition());
 					}

@@ -51,15 +51,11 @@ public class SwipeToEnterMoYan : MonoBehaviour {
 				RaycastHit hit;
 				hit = new RaycastHit ();
 				Ray ray = Cam.ScreenPointToRay(touch.position);
-				if (Physics.Raycast(ray, out hit))
+				if (Physics.Raycast(ray, out hit) && hit.collider.gameObject.name.Equals("MoYanBtn2")&&TouchedBtn1)
 				{
-					
-					if(hit.collider.gameObject.name.Equals("MoYanBtn2")&&TouchedBtn1)
-					{
-						TouchedBtn1 = false;
-						LoadingAsy.LevelIndex = 2;
-						Application.LoadLevel(1);
-					}
+					TouchedBtn1 = false;
+					LoadingAsy.LevelIndex = 2;
+					Application.LoadLevel(1);
 				}else{
 					WelBgSpr.spriteName = "Wel_Bg1";
 					MoYanBtn1.SetActive(true);

@@ -110,7 +110,7 @@ public class HelperTests : Host
 		Assert.Equal(CameraDevice.FocusMode.FOCUS_MODE_CONTINUOUSAUTO, CameraDevice.Instance.Mode);
 		CameraDevice.Instance.SetFocusMode(CameraDevice.FocusMode.FOCUS_MODE_NORMAL);
 		Touch(0, 0, TouchPhase.Began);
-		Assert.Equal(CameraDevice.FocusMode.FOCUS_MODE_CONTINUOUSAUTO, CameraDevice.Instance.Mode);
+		Assert.Equal(CameraDevice.FocusMode.FOCUS_MODE_TRIGGERAUTO, CameraDevice.Instance.Mode);
 		Input.PressKey(KeyCode.Escape);
 		Frames(1);
 		Assert.Single(log, "Application.Quit");

@@ -20,14 +20,17 @@ public class NavigationTests : Host
 	}
 
 	[Theory]
-	[InlineData(null, 5)]
-	[InlineData("Forest", 0)]
-	public void LoadingWithoutURLLoadsLevelIndex (string name, int level)
+	[InlineData(null, null, 5)]
+	[InlineData("Forest", null, 0)]
+	[InlineData("Forest", "http://assets.example/None", 0)]
+	public void LoadingWithoutURLOrBundleLoadsLevelIndex (string name, string url, int level)
 	{
 		LoadingAsy.LoadSceneName = name;
+		LoadingAsy.DownLoadURL = url;
 		LoadingAsy.LevelIndex = 5;
 		Load(1);
-		Assert.Equal(level, Application.loadedLevel);
+		RunUntil(() => Application.loadedLevel == level);
+		Assert.DoesNotContain(log, l => l.Contains("NullReference"));
 	}
 
 	[Fact]
@@ -54,6 +57,9 @@ public class NavigationTests : Host
 		Frames(1);
 		Assert.Equal(4, Application.loadedLevel);
 		RunUntil(() => Application.loadedLevelName == "Forest");
+		LoadingHorizontal.DownLoadURL = "http://assets.example/None";
+		Load(4);
+		RunUntil(() => Application.loadedLevel == 2);
 		LoadingHorizontal.LevelName = null;
 		LoadingHorizontal.DownLoadURL = null;
 		Load(4);

@@ -79,6 +79,7 @@ public class ScanTests : Host
 		Recognise(Meta("1002", "video", "1"));
 		RunUntil(() => GameObject.Find("VideoObj") != null);
 		Assert.Contains("VideoPlayer.Load " + Car + " ON_TEXTURE_FULLSCREEN", log);
+		Assert.Contains("VideoPlayer.Play 0", log);
 		Assert.False(DownloadController.IsNeedDownload);
 	}
 
@@ -128,6 +129,20 @@ public class ScanTests : Host
 		RunUntil(() => Model() != null);
 		Assert.Equal(lightmapRequests, Server.Requests.Count(r => r.StartsWith("Lightmap")));
 		Assert.Equal(2, LightmapSettings.lightmaps.Length);
+	}
+
+	[Theory]
+	[InlineData("", "Car.unity3d")]
+	[InlineData(",'lightmapurlandroid':'" + Lightmap + "'", "CarLightmap")]
+	public void FailedDownloadHidesTheProgressUntilTheNextMatch (string lightmap, string missing)
+	{
+		Load(2);
+		Recognise(Meta("1001", "model", "1", lightmap).Replace(missing, "None"));
+		Track(TrackableBehaviour.Status.TRACKED);
+		RunUntil(() => (DownloadController.LightmapBundle ?? DownloadController.bundle)?.isDone == true);
+		Frames(2);
+		Assert.False(DownloadController._boIsDownloading);
+		Assert.Null(GameObject.Find("UIDownloading"));
 	}
 
 	[Fact]

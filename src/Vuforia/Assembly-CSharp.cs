@@ -601,12 +601,18 @@ public class CameraMode : MonoBehaviour
 
 	private void Update()
 	{
-		// Each new first touch asks for continuous autofocus again. It is the same mode Start
-		// sets.
+		// Each new first touch triggers one autofocus; continuous autofocus comes back after it.
 		if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began)
 		{
-			CameraDevice.Instance.SetFocusMode(CameraDevice.FocusMode.FOCUS_MODE_CONTINUOUSAUTO);
+			CameraDevice.Instance.SetFocusMode(CameraDevice.FocusMode.FOCUS_MODE_TRIGGERAUTO);
+			StartCoroutine(ContinuousFocus());
 		}
+	}
+
+	private IEnumerator ContinuousFocus()
+	{
+		yield return new WaitForSeconds(1.5f);
+		CameraDevice.Instance.SetFocusMode(CameraDevice.FocusMode.FOCUS_MODE_CONTINUOUSAUTO);
 	}
 }
 public class DestoryItselfInLock : MonoBehaviour
