@@ -3,7 +3,7 @@ using Vuforia;
 
 public class CloudRecoTrackableEventHandler : MonoBehaviour, ITrackableEventHandler
 {
-	public static bool IsMacth;
+	public static bool IsMatch;
 
 	private TrackableBehaviour mTrackableBehaviour;
 
@@ -18,8 +18,8 @@ public class CloudRecoTrackableEventHandler : MonoBehaviour, ITrackableEventHand
 
 	public void OnTrackableStateChanged(TrackableBehaviour.Status previousStatus, TrackableBehaviour.Status newStatus)
 	{
-		IsMacth = newStatus == TrackableBehaviour.Status.DETECTED || newStatus == TrackableBehaviour.Status.TRACKED;
-		if (!IsMacth)
+		IsMatch = newStatus == TrackableBehaviour.Status.DETECTED || newStatus == TrackableBehaviour.Status.TRACKED;
+		if (!IsMatch)
 		{
 			DownloadController._bIsInstantiate = false;
 		}

@@ -43,7 +43,7 @@ public class DownloadController : MonoBehaviour {
 	void Update(){
 
 		//成功匹配到图片｜匹配到模型需要的原始数据｜获取到模型下载需要的数据｜匹配成功且未实例化	
-		if(CloudRecoTrackableEventHandler.IsMacth && !_bIsInstantiate && _bGetMetadata && IsNeedDownload && !_boIsDownloading){
+		if(CloudRecoTrackableEventHandler.IsMatch && !_bIsInstantiate && _bGetMetadata && IsNeedDownload && !_boIsDownloading){
 			// This is set before any coroutine starts, so the same recognition triggers only one
 			// download.
 			_bIsInstantiate = true;
@@ -53,7 +53,7 @@ public class DownloadController : MonoBehaviour {
 			if(IsHaveLightmap){
 				// When the light-map URL is the same as the last one loaded, the light maps
 				// already applied are reused and only the model is fetched.
-				if(lastLigjtmapURL == MyMetadataFromCloud.mLightmapURL){
+				if(lastLightmapURL == MyMetadataFromCloud.mLightmapURL){
 					StartCoroutine(LoadMainCacheGameObject(_bDownURL));
 				}
 				else{
@@ -152,7 +152,7 @@ public class DownloadController : MonoBehaviour {
 
 	private bool isLightmapDone = false;
 
-	private string lastLigjtmapURL;
+	private string lastLightmapURL;
 
 
 	IEnumerator DownloadLightmapAsset(){
@@ -191,7 +191,7 @@ public class DownloadController : MonoBehaviour {
 			StartCoroutine(LoadMainCacheGameObject(_bDownURL));
 			isLightmapDone = true;
 			LightmapBundle.assetBundle.Unload(false);
-			lastLigjtmapURL = MyMetadataFromCloud.mLightmapURL;
+			lastLightmapURL = MyMetadataFromCloud.mLightmapURL;
 		}
 		else{
 			_boIsDownloading = false;
@@ -214,7 +214,7 @@ public class DownloadController : MonoBehaviour {
 	/// <summary>
 	/// 继续云端识别
 	/// </summary>
-	void CuntinueCloReco(){
+	void ContinueCloReco(){
 		CloudRecoBehaviour cloudrecobehaviour = (FindObjectOfType(typeof(CloudRecoBehaviour)) as CloudRecoBehaviour);
 		cloudrecobehaviour.CloudRecoEnabled = true;
 	}

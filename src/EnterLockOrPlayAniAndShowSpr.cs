@@ -25,7 +25,7 @@ public class EnterLockOrPlayAniAndShowSpr : MonoBehaviour {
 		if(Application.loadedLevel == 2){
 			// The loading scene, scene 1, then moves on to scene 5, the detail scene.
 			LoadingAsy.LevelIndex = 5;
-			LockController.LockMetadetaStr = MyMetadataFromCloud.MetadataStr;
+			LockController.LockMetadataStr = MyMetadataFromCloud.MetadataStr;
 			Resources.UnloadUnusedAssets();
 			Application.LoadLevel(1);
 		}

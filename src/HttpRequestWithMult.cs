@@ -13,7 +13,7 @@ public class HttpRequestWithMult : MonoBehaviour {
 	
 	private string requestURL;	//请求脚本的URL
 	
-	private string resultFromRequset; //返回的结果
+	private string resultFromRequest; //返回的结果
 	
 	/*下面的参数都用静态修饰，由其它脚本手动传递进来，不随脚本的加载销毁而销毁*/		
 	public static string ClassCode;  //分类码 
@@ -57,16 +57,16 @@ public class HttpRequestWithMult : MonoBehaviour {
 			
 			// The reply must be JSON with a string field named "url". Any other shape throws, and
 			// IsRequestOK stays false.
-			resultFromRequset = www.text;		
+			resultFromRequest = www.text;		
 			
 			//测试
-			MyMetadataFromCloud.ShowMsg = resultFromRequset;
+			MyMetadataFromCloud.ShowMsg = resultFromRequest;
 			
 			//获取的返回的Json数据封装成一个对象以便使用其中的值
-			JsonData jDataFromRequset = JsonMapper.ToObject(resultFromRequset);	
+			JsonData jDataFromRequest = JsonMapper.ToObject(resultFromRequest);	
 			
 			//获取返回的URL
-			ModelShopURL = (string)jDataFromRequset["url"];
+			ModelShopURL = (string)jDataFromRequest["url"];
 		
 			IsRequestOK = true;
 			

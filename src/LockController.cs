@@ -2,11 +2,11 @@ using UnityEngine;
 using LitJson;
 
 /// <summary>
-/// The static LockMetadetaStr carries metadata from the scan scene into the scenes that follow.
+/// The static LockMetadataStr carries metadata from the scan scene into the scenes that follow.
 /// </summary>
 public class LockController : MonoBehaviour {
 
-	public static string LockMetadetaStr; //锁的元数据	
+	public static string LockMetadataStr; //锁的元数据	
 
 	private string mBuyURL;  		//购买网站
 

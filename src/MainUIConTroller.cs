@@ -15,7 +15,7 @@ public class MainUIConTroller : MonoBehaviour {
 		public GameObject ScreenShotNotice;//截图完成提示
 		private string URL;	//购买的URL，在分享时赋值给分享URL
 		private string LockSceneURL;   //元数据中加载的场景URL
-		private string LockSeneName;   //元数据中加载的场景名字
+		private string LockSceneName;   //元数据中加载的场景名字
 
 
 	// Use this for initialization
@@ -155,7 +155,7 @@ public class MainUIConTroller : MonoBehaviour {
 			LoadingAsy.DownLoadURL = MyMetadataFromCloud.mLockDownloadURL;
 
 			//传递锁元数据
-			LockController.LockMetadetaStr = MyMetadataFromCloud.MetadataStr;
+			LockController.LockMetadataStr = MyMetadataFromCloud.MetadataStr;
 
 			Resources.UnloadUnusedAssets();
 			Application.LoadLevel(1); //LoadingScene
@@ -211,7 +211,7 @@ public class MainUIConTroller : MonoBehaviour {
 			LoadingAsy.DownLoadURL = MyMetadataFromCloud.mLockDownloadURL;
 			
 			//传递锁元数据			
-			LockController.LockMetadetaStr = MyMetadataFromCloud.MetadataStr;
+			LockController.LockMetadataStr = MyMetadataFromCloud.MetadataStr;
 			
 			Resources.UnloadUnusedAssets();
 			Application.LoadLevel(1); //LoadingScene

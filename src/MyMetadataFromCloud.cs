@@ -50,7 +50,7 @@ public class MyMetadataFromCloud : MonoBehaviour, ICloudRecoEventHandler
 			mylocation = gameObject.AddComponent<LMLocation>();
 		}
 		mylocation.StartLoc ();
-		mylocation.ReceLoc+=RecieveLocOnly;
+		mylocation.ReceLoc+=ReceiveLocOnly;
 	}
 
 
@@ -101,7 +101,7 @@ public class MyMetadataFromCloud : MonoBehaviour, ICloudRecoEventHandler
 				
 				StartCoroutine(WaitForRequest(www));
 			}
-			else if(lontitude==0||latitude==0)
+			else if(longitude==0||latitude==0)
 			{
 				LMLocation mylocation = GetComponent<LMLocation>();
 				if(mylocation==null)
@@ -114,7 +114,7 @@ public class MyMetadataFromCloud : MonoBehaviour, ICloudRecoEventHandler
 				mylocation.ReceLoc+=ReceiveLoc;
 			
 			}else{
-				RequsetShopURL();
+				RequestShopURL();
 			}
 
 
@@ -122,26 +122,26 @@ public class MyMetadataFromCloud : MonoBehaviour, ICloudRecoEventHandler
 	}
 
 
-	//RecieveLocOnly : 仅仅接收位置信息，不执行寻找最近距离的商店
+	//ReceiveLocOnly : 仅仅接收位置信息，不执行寻找最近距离的商店
 	//ReceiveLoc : 收到了位置信息和其他信息
-	public void RecieveLocOnly(LMLocation Loc,string info)
+	public void ReceiveLocOnly(LMLocation Loc,string info)
 	{
 		JsonData TLocationData = JsonMapper.ToObject(info);
-		lontitude = (double)TLocationData["longitude"];
+		longitude = (double)TLocationData["longitude"];
 		latitude = (double) TLocationData["latitude"];
 	}
 	public void ReceiveLoc(LMLocation loc,string info)
 	{
 		loc.ReceLoc-=ReceiveLoc;
 		JsonData TLocationData = JsonMapper.ToObject(info);
-		lontitude = (double)TLocationData["longitude"];
+		longitude = (double)TLocationData["longitude"];
 		latitude = (double) TLocationData["latitude"];
 		
 		//info格式  {"latitude":xxx,"longitude":xxx......}
 		
 		requestURL = "http://203.0.113.10/xwtest/findshop.php";
 		form.AddField("picid",mID);
-		form.AddField("lng",lontitude.ToString());
+		form.AddField("lng",longitude.ToString());
 		form.AddField("lat",latitude.ToString());
 
 		
@@ -150,11 +150,11 @@ public class MyMetadataFromCloud : MonoBehaviour, ICloudRecoEventHandler
 		StartCoroutine(WaitForRequest(www));
 		
 	}
-	private void RequsetShopURL()
+	private void RequestShopURL()
 	{
 		requestURL = "http://203.0.113.10/xwtest/findshop.php";
 		form.AddField("picid",mID);
-		form.AddField("lng",lontitude.ToString());
+		form.AddField("lng",longitude.ToString());
 		form.AddField("lat",latitude.ToString());
 
 		
@@ -174,7 +174,7 @@ public class MyMetadataFromCloud : MonoBehaviour, ICloudRecoEventHandler
 		
 		dataSetLoadBehaviour.CloudRecoEnabled = false;
 	}
-	private void CuntinueCloReco()
+	private void ContinueCloReco()
 	{
 		CloudRecoBehaviour dataSetLoadBehaviour  = FindObjectOfType(typeof(CloudRecoBehaviour)) as CloudRecoBehaviour;
 		
@@ -187,7 +187,7 @@ public class MyMetadataFromCloud : MonoBehaviour, ICloudRecoEventHandler
 	private WWW www;
 	private WWWForm form;
 
-	double lontitude;
+	double longitude;
 	double latitude;
 	public static string ShowMsg;
 	IEnumerator WaitForRequest(WWW www)
@@ -203,13 +203,13 @@ public class MyMetadataFromCloud : MonoBehaviour, ICloudRecoEventHandler
 			
 			requestResult = www.text;
 			
-			JsonData  jDataFromRequset= JsonMapper.ToObject(requestResult);
-			mBuyURL = (string)jDataFromRequset["info"];
+			JsonData  jDataFromRequest= JsonMapper.ToObject(requestResult);
+			mBuyURL = (string)jDataFromRequest["info"];
 			
 			BuyBtn.isEnabled=true;
 			
 			
-			mADImgURL = (string) jDataFromRequset["adPic"];
+			mADImgURL = (string) jDataFromRequest["adPic"];
 			if(!string.IsNullOrEmpty(mADImgURL))
 			{
 				adImage = GetComponent<ADImage>();
@@ -226,11 +226,11 @@ public class MyMetadataFromCloud : MonoBehaviour, ICloudRecoEventHandler
 
 					adImage.ShowADImage(Screen.width/5*4, Screen.width/5*4,AdImgShowSeconds, mADImgURL);
 					
-					mADURL =(string) jDataFromRequset["adInfo"];
+					mADURL =(string) jDataFromRequest["adInfo"];
 					
-					if(jDataFromRequset.ContainsKey("id"))
+					if(jDataFromRequest.ContainsKey("id"))
 					{
-						mAdID = (string)jDataFromRequset["id"];
+						mAdID = (string)jDataFromRequest["id"];
 					}else{
 						mAdID = mID;
 					}

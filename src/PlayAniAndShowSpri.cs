@@ -80,7 +80,7 @@ public class PlayAniAndShowSpri : MonoBehaviour {
 		{
 			LoadingAsy.LoadSceneName = MyMetadataFromCloud.mLoadSceneName;
 			LoadingAsy.DownLoadURL = MyMetadataFromCloud.mLockDownloadURL;
-			LockController.LockMetadetaStr = MyMetadataFromCloud.MetadataStr;
+			LockController.LockMetadataStr = MyMetadataFromCloud.MetadataStr;
 			
 
 			Resources.UnloadUnusedAssets();

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class PlayVideoFullScr {
 
-	public void PlayVidelFullScrHidden(string movieURL)
+	public void PlayVideoFullScrHidden(string movieURL)
 	{
 	
 		Debug.Log ("执行播放了");

@@ -124,7 +124,7 @@ public class HelperTests : Host
 	[Fact]
 	public void VideosPlayFullScreenAndOrientationComesBackOnResume ()
 	{
-		new PlayVideoFullScr().PlayVidelFullScrHidden("http://v.example/1.mp4");
+		new PlayVideoFullScr().PlayVideoFullScrHidden("http://v.example/1.mp4");
 		Assert.Contains("Handheld.PlayFullScreenMovie http://v.example/1.mp4 Hidden", log);
 		BtnClick button = Make("Video").AddComponent<BtnClick>();
 		button.VideoURL = "http://v.example/2.mp4";

@@ -73,7 +73,7 @@ public class NavigationTests : Host
 		Recognise(Meta("1001", "model", "1", ",'lockandroidurl':'" + Forest + "','lockscenename':'Forest'"));
 		RunUntil(() => MyMetadataFromCloud.mBuyURL != null);
 		Find<MainUIConTroller>("Camera").LockBtn();
-		Assert.Equal(MyMetadataFromCloud.MetadataStr, LockController.LockMetadetaStr);
+		Assert.Equal(MyMetadataFromCloud.MetadataStr, LockController.LockMetadataStr);
 		RunUntil(() => Application.loadedLevelName == "Forest");
 		Make("UI").AddComponent<MainUIConTroller>().LockBtn();
 		Frames(1);

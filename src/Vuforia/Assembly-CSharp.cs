@@ -631,7 +631,7 @@ public class DestroyItself : MonoBehaviour
 	{
 		// This is checked every frame. Once in level 2 with no match, the object is destroyed and
 		// unused assets are freed.
-		if (!CloudRecoTrackableEventHandler.IsMacth && Application.loadedLevel == 2)
+		if (!CloudRecoTrackableEventHandler.IsMatch && Application.loadedLevel == 2)
 		{
 			UnityEngine.Object.Destroy(base.gameObject);
 			Resources.UnloadUnusedAssets();
