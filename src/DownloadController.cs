@@ -15,7 +15,7 @@ public class DownloadController : MonoBehaviour {
 	public static bool IsNeedDownload;
 	public static bool IsHaveLightmap;
 	public static bool _boIsDownloading = false;//bool值 是否需要显示下载用的UI界面，确保资源下载是唯一的，表示当前正在下载资源
-	public static string _bDownURL;		//服务器下载资源的地址
+	public static string DownloadURL;		//服务器下载资源的地址
 	
 	
 	public GameObject UIDownloading;
@@ -47,14 +47,14 @@ public class DownloadController : MonoBehaviour {
 			// This is set before any coroutine starts, so the same recognition triggers only one
 			// download.
 			_bIsInstantiate = true;
-			_bDownURL = MyMetadataFromCloud.mDownloadURL;
+			DownloadURL = MyMetadataFromCloud.mDownloadURL;
 			ImgTarName = MyMetadataFromCloud.mName;
 
 			if(IsHaveLightmap){
 				// When the light-map URL is the same as the last one loaded, the light maps
 				// already applied are reused and only the model is fetched.
 				if(lastLightmapURL == MyMetadataFromCloud.mLightmapURL){
-					StartCoroutine(LoadMainCacheGameObject(_bDownURL));
+					StartCoroutine(LoadMainCacheGameObject(DownloadURL));
 				}
 				else{
 					// Old light maps are cleared before the new bundle loads. Without this, the
@@ -68,7 +68,7 @@ public class DownloadController : MonoBehaviour {
 
 			}
 			else{
-				StartCoroutine(LoadMainCacheGameObject(_bDownURL));
+				StartCoroutine(LoadMainCacheGameObject(DownloadURL));
 
 			}
 		}
@@ -148,7 +148,7 @@ public class DownloadController : MonoBehaviour {
 
 	private List<Texture2D> lightmapTexture = new List<Texture2D>();
 	private LightmapData[] lmData;
-	private int indexNum;
+	private int lightmapCount;
 
 	private bool isLightmapDone = false;
 
@@ -172,12 +172,12 @@ public class DownloadController : MonoBehaviour {
 				lightmapTexture.Add(lightmapObj[i] as Texture2D);
 			}
 
-			indexNum = lightmapTexture.Count;
+			lightmapCount = lightmapTexture.Count;
 
 			// There is one LightmapData per texture, in the order the bundle returns them. The
 			// index of each entry is the light-map index that the scene's renderers use.
-			lmData = new LightmapData[indexNum];
-			for(int i=0 ;i < indexNum ;i++){
+			lmData = new LightmapData[lightmapCount];
+			for(int i=0 ;i < lightmapCount ;i++){
 
 				LightmapData lightmap = new LightmapData();
 				lightmap.lightmapFar = lightmapTexture[i];
@@ -188,7 +188,7 @@ public class DownloadController : MonoBehaviour {
 
 			// The model download starts only after LightmapSettings has been assigned, so the
 			// model is instantiated with its light maps in place.
-			StartCoroutine(LoadMainCacheGameObject(_bDownURL));
+			StartCoroutine(LoadMainCacheGameObject(DownloadURL));
 			isLightmapDone = true;
 			LightmapBundle.assetBundle.Unload(false);
 			lastLightmapURL = MyMetadataFromCloud.mLightmapURL;

@@ -126,21 +126,21 @@ public class MainUIConTroller : MonoBehaviour {
 			URL = MyMetadataFromCloud.mBuyURL;
 		}
 		
-		Hashtable imageHT = new Hashtable();
-		imageHT["content"] ="this is a test content";     //分享内容
-		imageHT["image"]="http://assets.example/image%2FLOGO_256a.JPG";  //分享图片
-		imageHT["title"]="示例应用";  	//标题
-		imageHT["description"]="test description"; //描述
-		imageHT["url"]= URL; 	//网络路径
+		Hashtable shareContent = new Hashtable();
+		shareContent["content"] ="this is a test content";     //分享内容
+		shareContent["image"]="http://assets.example/image%2FLOGO_256a.JPG";  //分享图片
+		shareContent["title"]="示例应用";  	//标题
+		shareContent["description"]="test description"; //描述
+		shareContent["url"]= URL; 	//网络路径
 		// ShareSDK expects the content type as a numeric string.
-		imageHT["type"]=System.Convert.ToString((int)ContentType.News);	//内容类型 图片 url等
-		imageHT["siteUrl"]="http://www.brand.example/";  //链接
-		imageHT["site"]="ShareSDK";//链接名
-		imageHT["musicUrl"]="http://mp3.mwap8.com/destdir/Music/2009/20090601/ZuiXuanMinZuFeng20090601119.mp3";
+		shareContent["type"]=System.Convert.ToString((int)ContentType.News);	//内容类型 图片 url等
+		shareContent["siteUrl"]="http://www.brand.example/";  //链接
+		shareContent["site"]="ShareSDK";//链接名
+		shareContent["musicUrl"]="http://mp3.mwap8.com/destdir/Music/2009/20090601/ZuiXuanMinZuFeng20090601119.mp3";
 		
 		ShareResultEvent e = new ShareResultEvent(ShareResultHandler);
 		
-		ShareSDK.showShareMenu(null,imageHT,100, 100, MenuArrowDirection.Up,e);
+		ShareSDK.showShareMenu(null,shareContent,100, 100, MenuArrowDirection.Up,e);
 
 	}
 

@@ -29,9 +29,9 @@ public class MyMetadataFromCloud : MonoBehaviour, ICloudRecoEventHandler
 	public static int AdImgShowSeconds=4;
 
 	ADImage adImage;
-	public void ShowVideoObjects(bool tf)
+	public void ShowVideoObjects(bool show)
 	{
-		VideoObj.SetActive(tf);
+		VideoObj.SetActive(show);
 	}
 
 	void Start ()
@@ -124,18 +124,18 @@ public class MyMetadataFromCloud : MonoBehaviour, ICloudRecoEventHandler
 
 	//ReceiveLocOnly : 仅仅接收位置信息，不执行寻找最近距离的商店
 	//ReceiveLoc : 收到了位置信息和其他信息
-	public void ReceiveLocOnly(LMLocation Loc,string info)
+	public void ReceiveLocOnly(LMLocation loc,string info)
 	{
-		JsonData TLocationData = JsonMapper.ToObject(info);
-		longitude = (double)TLocationData["longitude"];
-		latitude = (double) TLocationData["latitude"];
+		JsonData locationData = JsonMapper.ToObject(info);
+		longitude = (double)locationData["longitude"];
+		latitude = (double) locationData["latitude"];
 	}
 	public void ReceiveLoc(LMLocation loc,string info)
 	{
 		loc.ReceLoc-=ReceiveLoc;
-		JsonData TLocationData = JsonMapper.ToObject(info);
-		longitude = (double)TLocationData["longitude"];
-		latitude = (double) TLocationData["latitude"];
+		JsonData locationData = JsonMapper.ToObject(info);
+		longitude = (double)locationData["longitude"];
+		latitude = (double) locationData["latitude"];
 		
 		//info格式  {"latitude":xxx,"longitude":xxx......}
 		
@@ -170,15 +170,15 @@ public class MyMetadataFromCloud : MonoBehaviour, ICloudRecoEventHandler
 	}
 	private void PauseCloReco()
 	{
-		CloudRecoBehaviour dataSetLoadBehaviour  = FindObjectOfType(typeof(CloudRecoBehaviour)) as CloudRecoBehaviour;
+		CloudRecoBehaviour cloudRecoBehaviour  = FindObjectOfType(typeof(CloudRecoBehaviour)) as CloudRecoBehaviour;
 		
-		dataSetLoadBehaviour.CloudRecoEnabled = false;
+		cloudRecoBehaviour.CloudRecoEnabled = false;
 	}
 	private void ContinueCloReco()
 	{
-		CloudRecoBehaviour dataSetLoadBehaviour  = FindObjectOfType(typeof(CloudRecoBehaviour)) as CloudRecoBehaviour;
+		CloudRecoBehaviour cloudRecoBehaviour  = FindObjectOfType(typeof(CloudRecoBehaviour)) as CloudRecoBehaviour;
 		
-		dataSetLoadBehaviour.CloudRecoEnabled = true;
+		cloudRecoBehaviour.CloudRecoEnabled = true;
 	}
 
 
@@ -292,12 +292,12 @@ public class MyMetadataFromCloud : MonoBehaviour, ICloudRecoEventHandler
 	{
 		if(mADURL!=null)
 		{
-			string mADURLWithSiteId = "http://203.0.113.10/xwtest/shopclickad.php";
+			string adClickURL = "http://203.0.113.10/xwtest/shopclickad.php";
 			
 			WWWForm adWWWForm = new WWWForm();
 			adWWWForm.AddField("id",mAdID);
 			
-			WWW adWWW = new WWW(mADURLWithSiteId, adWWWForm);
+			WWW adWWW = new WWW(adClickURL, adWWWForm);
 			
 			StartCoroutine(SendAdIDToBackground(adWWW));
 		}

@@ -23,9 +23,9 @@ public class OpenWebAlone : MonoBehaviour
 	}
 	
 	
-	void OnApplicationPause(bool tf)
+	void OnApplicationPause(bool pause)
 	{
-		if(!tf)
+		if(!pause)
 		{
 			StartCoroutine(DelayOpenWeb());
 			

@@ -64,21 +64,21 @@ namespace Vuforia
 		{
 			if (QCARRuntimeUtilities.IsQCAREnabled())
 			{
-				Renderer component = GetComponent<Renderer>();
+				Renderer renderer = GetComponent<Renderer>();
 				// A single-material renderer gets the mask as its shared material. Otherwise every
 				// slot is replaced, which keeps the slot count the same.
-				int num = component.materials.Length;
-				if (num == 1)
+				int materialCount = renderer.materials.Length;
+				if (materialCount == 1)
 				{
-					component.sharedMaterial = maskMaterial;
+					renderer.sharedMaterial = maskMaterial;
 					return;
 				}
-				Material[] array = new Material[num];
-				for (int i = 0; i < num; i++)
+				Material[] materials = new Material[materialCount];
+				for (int i = 0; i < materialCount; i++)
 				{
-					array[i] = maskMaterial;
+					materials[i] = maskMaterial;
 				}
-				component.sharedMaterials = array;
+				renderer.sharedMaterials = materials;
 			}
 		}
 	}
@@ -168,10 +168,8 @@ namespace Vuforia
 			if (QCARRuntimeUtilities.IsQCAREnabled())
 			{
 				// The mesh renderer and filter are removed only while Vuforia is enabled.
-				MeshRenderer component = GetComponent<MeshRenderer>();
-				UnityEngine.Object.Destroy(component);
-				MeshFilter component2 = GetComponent<MeshFilter>();
-				UnityEngine.Object.Destroy(component2);
+				UnityEngine.Object.Destroy(GetComponent<MeshRenderer>());
+				UnityEngine.Object.Destroy(GetComponent<MeshFilter>());
 			}
 		}
 	}
@@ -184,12 +182,11 @@ namespace Vuforia
 		{
 			if (QCARRuntimeUtilities.IsQCAREnabled())
 			{
-				MeshRenderer component = GetComponent<MeshRenderer>();
-				UnityEngine.Object.Destroy(component);
-				Transform transform = base.transform.FindChild("Text");
-				if (transform != null)
+				UnityEngine.Object.Destroy(GetComponent<MeshRenderer>());
+				Transform text = transform.FindChild("Text");
+				if (text != null)
 				{
-					UnityEngine.Object.Destroy(transform.gameObject);
+					UnityEngine.Object.Destroy(text.gameObject);
 				}
 			}
 		}
@@ -259,21 +256,18 @@ namespace Vuforia
 		{
 			// Inactive children are included so their renderers, colliders and wireframes are
 			// toggled too.
-			Renderer[] componentsInChildren = GetComponentsInChildren<Renderer>(true);
-			Collider[] componentsInChildren2 = GetComponentsInChildren<Collider>(true);
-			WireframeBehaviour[] componentsInChildren3 = GetComponentsInChildren<WireframeBehaviour>(true);
-			Renderer[] array = componentsInChildren;
-			foreach (Renderer renderer in array)
+			Renderer[] renderers = GetComponentsInChildren<Renderer>(true);
+			Collider[] colliders = GetComponentsInChildren<Collider>(true);
+			WireframeBehaviour[] wireframeBehaviours = GetComponentsInChildren<WireframeBehaviour>(true);
+			foreach (Renderer renderer in renderers)
 			{
 				renderer.enabled = true;
 			}
-			Collider[] array2 = componentsInChildren2;
-			foreach (Collider collider in array2)
+			foreach (Collider collider in colliders)
 			{
 				collider.enabled = true;
 			}
-			WireframeBehaviour[] array3 = componentsInChildren3;
-			foreach (WireframeBehaviour wireframeBehaviour in array3)
+			foreach (WireframeBehaviour wireframeBehaviour in wireframeBehaviours)
 			{
 				wireframeBehaviour.enabled = true;
 			}
@@ -282,21 +276,18 @@ namespace Vuforia
 
 		private void OnTrackingLost()
 		{
-			Renderer[] componentsInChildren = GetComponentsInChildren<Renderer>(true);
-			Collider[] componentsInChildren2 = GetComponentsInChildren<Collider>(true);
-			WireframeBehaviour[] componentsInChildren3 = GetComponentsInChildren<WireframeBehaviour>(true);
-			Renderer[] array = componentsInChildren;
-			foreach (Renderer renderer in array)
+			Renderer[] renderers = GetComponentsInChildren<Renderer>(true);
+			Collider[] colliders = GetComponentsInChildren<Collider>(true);
+			WireframeBehaviour[] wireframeBehaviours = GetComponentsInChildren<WireframeBehaviour>(true);
+			foreach (Renderer renderer in renderers)
 			{
 				renderer.enabled = false;
 			}
-			Collider[] array2 = componentsInChildren2;
-			foreach (Collider collider in array2)
+			foreach (Collider collider in colliders)
 			{
 				collider.enabled = false;
 			}
-			WireframeBehaviour[] array3 = componentsInChildren3;
-			foreach (WireframeBehaviour wireframeBehaviour in array3)
+			foreach (WireframeBehaviour wireframeBehaviour in wireframeBehaviours)
 			{
 				wireframeBehaviour.enabled = false;
 			}
@@ -487,13 +478,13 @@ public class BtnClick : MonoBehaviour
 
 	public string DownLoadSceneName;
 
-	private ScreenOrientation defaultOrt;
+	private ScreenOrientation defaultOrientation;
 
 	public void PlayVideo()
 	{
 		// The orientation is saved before landscape is forced and restored on resume. If VideoURL
 		// is empty, the screen stays landscape until the next resume.
-		defaultOrt = Screen.orientation;
+		defaultOrientation = Screen.orientation;
 		Screen.orientation = ScreenOrientation.Landscape;
 		if (!string.IsNullOrEmpty(VideoURL))
 		{
@@ -501,11 +492,11 @@ public class BtnClick : MonoBehaviour
 		}
 	}
 
-	private void OnApplicationPause(bool tf)
+	private void OnApplicationPause(bool pause)
 	{
-		if (!tf)
+		if (!pause)
 		{
-			Screen.orientation = defaultOrt;
+			Screen.orientation = defaultOrientation;
 		}
 	}
 
