@@ -6,11 +6,11 @@ using UnityEngine;
 public class AIEventArgs
 {
 	public string name;
-	public UnityEngine.Vector3 position;
-	public UnityEngine.Quaternion rotation;
+	public Vector3 position;
+	public Quaternion rotation;
 	public string currentWaypointName;
 	public int currentWaypointIndex;
 	public string tag;
-	public UnityEngine.Vector3 firstPosition;
-	public UnityEngine.Quaternion firstRotation;
+	public Vector3 firstPosition;
+	public Quaternion firstRotation;
 }

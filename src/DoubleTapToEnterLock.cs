@@ -6,11 +6,6 @@ using UnityEngine;
 /// lasts under 0.6 seconds.
 /// </summary>
 public class DoubleTapToEnterLock : MonoBehaviour {
-		//声明响应事件的参数和返回值
-	private delegate void EnterOrUnLockEventHandler();
-
-	//调用 MainUIConTroller 里的解锁方法 或 上锁方法
-	
 	private Camera MainCamera = null;
 
 	private Vector2 mTouchStartPos;
@@ -70,9 +65,8 @@ public class DoubleTapToEnterLock : MonoBehaviour {
 						mTapped = false;
 						mTouchedTarget = false;
 						
-						EnterOrUnLockEventHandler EnterLockOrUnLock = new EnterOrUnLockEventHandler (MainUIConTroller.EnterLockOrUnLock);
-						EnterLockOrUnLock ();
-						//接收到点击事件，这里用了触发响应事件的方式调用 MainUIConTroller 中的方法
+						//调用 MainUIConTroller 里的解锁方法 或 上锁方法
+						MainUIConTroller.EnterLockOrUnLock ();
 						
 					} else {
 						// tap registered, somewhere on the object

@@ -138,9 +138,7 @@ public class MainUIConTroller : MonoBehaviour {
 		shareContent["site"]="ShareSDK";//链接名
 		shareContent["musicUrl"]="http://mp3.mwap8.com/destdir/Music/2009/20090601/ZuiXuanMinZuFeng20090601119.mp3";
 		
-		ShareResultEvent e = new ShareResultEvent(ShareResultHandler);
-		
-		ShareSDK.showShareMenu(null,shareContent,100, 100, MenuArrowDirection.Up,e);
+		ShareSDK.showShareMenu(null,shareContent,100, 100, MenuArrowDirection.Up,ShareResultHandler);
 
 	}
 

@@ -37,8 +37,7 @@ public class RayScript : MonoBehaviour {
 	
 	void OpenWeb()
 	{
-		int IndexNum = Application.loadedLevel;
-		if(IndexNum!=2)
+		if(Application.loadedLevel!=2)
 		{
 			return;
 		}else{

@@ -22,15 +22,12 @@ public class SwipeToEnterMoYan : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		int TouCount = Input.touchCount;
-
-		for(int i =0;i<TouCount;i++)
+		for(int i =0;i<Input.touchCount;i++)
 		{
 			Touch touch = Input.GetTouch(i);
 			if(touch.phase == TouchPhase.Began)
 			{
 				RaycastHit hit;
-				hit = new RaycastHit ();
 
 				Ray ray = Cam.ScreenPointToRay(touch.position);
 				if (Physics.Raycast(ray, out hit))
@@ -49,7 +46,6 @@ public class SwipeToEnterMoYan : MonoBehaviour {
 			}else if(touch.phase == TouchPhase.Ended)
 			{
 				RaycastHit hit;
-				hit = new RaycastHit ();
 				Ray ray = Cam.ScreenPointToRay(touch.position);
 				if (Physics.Raycast(ray, out hit) && hit.collider.gameObject.name.Equals("MoYanBtn2")&&TouchedBtn1)
 				{

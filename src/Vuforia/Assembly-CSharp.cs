@@ -14,8 +14,8 @@ namespace Vuforia
 			// Only methods declared on this class are scanned; methods of base classes are not.
 			// Any method tagged FactorySetter must take no parameters and return void so it binds
 			// to Action.
-			List<MethodInfo> list = base.GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly).ToList();
-			list.AddRange(base.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly));
+			List<MethodInfo> list = GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly).ToList();
+			list.AddRange(GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly));
 			foreach (MethodInfo item in list)
 			{
 				foreach (Attribute customAttribute in item.GetCustomAttributes(true))
@@ -125,7 +125,7 @@ namespace Vuforia
 			SetUnityPlayerImplementation(unityPlayerImpl);
 			// Unity runs the added component's Awake at once, so the factory is installed during
 			// this Awake. The player implementation is set before that.
-			base.gameObject.AddComponent<ComponentFactoryStarterBehaviour>();
+			gameObject.AddComponent<ComponentFactoryStarterBehaviour>();
 		}
 	}
 }
@@ -317,7 +317,7 @@ public class ADImage : MonoBehaviour
 	{
 		// The game object's name is passed, not a reference. The private callbacks below are
 		// reached by that name, so renaming the object or these methods breaks them.
-		ADImagePlugin.Init(base.gameObject.name, width, height, second, url);
+		ADImagePlugin.Init(gameObject.name, width, height, second, url);
 	}
 
 	private void OnClickADImage()
@@ -552,17 +552,17 @@ public class BtnClick : MonoBehaviour
 	{
 		// Both GyroController and SwipeInvoke must be on this object. Turning gyro off resets the
 		// local rotation; turning swipe off resets the world rotation.
-		if (base.gameObject.GetComponent<GyroController>().enabled)
+		if (gameObject.GetComponent<GyroController>().enabled)
 		{
-			base.gameObject.GetComponent<GyroController>().enabled = false;
-			base.gameObject.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
-			base.gameObject.GetComponent<SwipeInvoke>().enabled = true;
+			gameObject.GetComponent<GyroController>().enabled = false;
+			gameObject.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
+			gameObject.GetComponent<SwipeInvoke>().enabled = true;
 		}
 		else
 		{
-			base.gameObject.GetComponent<SwipeInvoke>().enabled = false;
-			base.gameObject.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
-			base.gameObject.GetComponent<GyroController>().enabled = true;
+			gameObject.GetComponent<SwipeInvoke>().enabled = false;
+			gameObject.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
+			gameObject.GetComponent<GyroController>().enabled = true;
 		}
 	}
 
@@ -624,7 +624,7 @@ public class DestroyItself : MonoBehaviour
 		// unused assets are freed.
 		if (!CloudRecoTrackableEventHandler.IsMatch && Application.loadedLevel == 2)
 		{
-			UnityEngine.Object.Destroy(base.gameObject);
+			UnityEngine.Object.Destroy(gameObject);
 			Resources.UnloadUnusedAssets();
 			GC.Collect();
 		}
